@@ -76,11 +76,14 @@ namespace UnityEngine
 			if (mb == null)
 				return;
 			// Unity's serializer leaves no public array or string null.
-			foreach (FieldInfo f in _c.GetType().GetFields())
-				if (f.GetValue(_c) == null && f.FieldType.IsArray)
+			foreach (FieldInfo f in _c.GetType().GetFields()) {
+				if (f.GetValue(_c) != null)
+					continue;
+				if (f.FieldType.IsArray)
 					f.SetValue(_c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-				else if (f.GetValue(_c) == null && f.FieldType == typeof(string))
+				else if (f.FieldType == typeof(string))
 					f.SetValue(_c, "");
+			}
 			if (m_Active)
 				mb.Wake();
 		}
