@@ -54,6 +54,11 @@ public class BRASANIA_LoadLevel : MonoBehaviour {
 
 		AsyncOperation async = null;
 
+		// A level loaded alone destroys this object with the old scene, so it is kept for the end
+		// state change and destroyed after it.
+		if (!m_Additive && m_ChangeStateWhenDone)
+			DontDestroyOnLoad(gameObject);
+
 		if (m_Additive) {
 			async = Application.LoadLevelAdditiveAsync(m_LevelName);
 		}
@@ -69,6 +74,8 @@ public class BRASANIA_LoadLevel : MonoBehaviour {
 			// A one-second pause comes between load completion and the end state change.
 			yield return new WaitForSeconds(1f);
 			GM.EM.Do_ChangeGameState(m_EndGameState);
+			if (!m_Additive)
+				Destroy(gameObject);
 
 		}
 	}

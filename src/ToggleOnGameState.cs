@@ -10,8 +10,7 @@ public class ToggleOnGameState : MonoBehaviour {
 	// Use this for initialization
 	void Awake ()
     {
-        // Never unsubscribed, so the static event keeps calling this after destroy; the null check
-        // on m_Target covers only a destroyed target.
+        // Unsubscribed in OnDestroy, so a destroyed component is no longer called.
         GM.EM.OnChangedGameState += new GM.EM.ChangeGameState(EM_OnChangedGameState);
 
         if (m_Target == null)
@@ -20,6 +19,11 @@ public class ToggleOnGameState : MonoBehaviour {
         // Applies the state that is current on load, because no event fires for it.
         EM_OnChangedGameState(GM.GAMESTATE_CURRENT);
 	}
+
+    void OnDestroy()
+    {
+        GM.EM.OnChangedGameState -= new GM.EM.ChangeGameState(EM_OnChangedGameState);
+    }
 	
     void EM_OnChangedGameState(GameState _newState)
     {

@@ -29,6 +29,11 @@ public class brasania_BoatController : MonoBehaviour {
 		m_CurrentIdx = GM.PP.BOATIDX;
 
 	}
+
+	void OnDestroy() {
+		GM.EM.OnChangedGameState-=new GM.EM.ChangeGameState (HandleOnChangedGameState);
+	}
+
 	void HandleOnChangedGameState (GameState _newState)
 	{
 		if (_newState == GameState.game_play) {

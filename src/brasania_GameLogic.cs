@@ -20,6 +20,11 @@ public class brasania_GameLogic : MonoBehaviour {
 		GM.PP.UnlockBoat(0);
 		
 	}
+
+	void OnDestroy () {
+		GM.EM.OnZombieKilled -= HandleOnZombieKilled;
+		GM.EM.OnChangedGameState -= HandleOnChangedGameState;
+	}
 	
 	int m_PrePredits = 0;
 	

@@ -92,7 +92,7 @@ public class brasania_TimerSystem : MonoBehaviour {
 	public void AddToCurrent( int _val){
 
 		if(m_CurrentValue < m_MaxValue){
-			m_CurrentValue++;
+			m_CurrentValue = Mathf.Min(m_CurrentValue+_val, m_MaxValue);
 			PlayerPrefs.SetInt(m_PP_CurrentKey, m_CurrentValue);
 			PlayerPrefs.Save();
 		}

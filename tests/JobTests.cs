@@ -360,6 +360,7 @@ public class JobTests {
 		Assert.Equal("TR_LOADING", Application.loadedLevelName);
 		Assert.Contains("Level loaded: TR_LOADING" + Environment.NewLine, m_Log.ToString());
 		Assert.Equal(GameState.mainmenu, GM.GAMESTATE_CURRENT);
+		// Not additive: the old scene is gone, and the loader outlives it for the end state.
 		Loop.RunSeconds(1);
 		Assert.Equal(GameState.game_play, GM.GAMESTATE_CURRENT);
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's services: time, the player, input, logging, saved prefs, random.
-// No scenes, renderer or device: a host sets isEditor, isMobilePlatform and the input axes.
+// No scene content, renderer or device: a host sets isEditor, isMobilePlatform and the input axes.
 using System;
 using System.IO;
 using System.Text.Json;
@@ -26,15 +26,18 @@ namespace UnityEngine
 		public static bool isMobilePlatform = true;
 		public static string loadedLevelName = "";
 
-		public static AsyncOperation LoadLevelAsync(string _name) { return Load(_name, ""); }
+		public static AsyncOperation LoadLevelAsync(string _name) { return Load(_name, false); }
 
-		public static AsyncOperation LoadLevelAdditiveAsync(string _name) { return Load(_name, " (additive)"); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string _name) { return Load(_name, true); }
 
-		static AsyncOperation Load(string _name, string _how)
+		static AsyncOperation Load(string _name, bool _additive)
 		{
-			// There is no scene content: the level asked for is noted, and the load is done at once.
+			// There is no scene content: the level asked for is noted, and the load is done at once. A level
+			// loaded alone first destroys every object that DontDestroyOnLoad did not keep.
+			if (!_additive)
+				Loop.Destroy(_go => !Loop.s_Kept.Contains(_go));
 			loadedLevelName = _name;
-			Debug.Log("Level loaded: " + _name + _how);
+			Debug.Log("Level loaded: " + _name + (_additive ? " (additive)" : ""));
 			return new AsyncOperation();
 		}
 	}
@@ -103,6 +106,7 @@ namespace UnityEngine
 
 		public static float Clamp(float _value, float _min, float _max) { return Math.Min(Math.Max(_value, _min), _max); }
 		public static int Max(int _a, int _b) { return Math.Max(_a, _b); }
+		public static int Min(int _a, int _b) { return Math.Min(_a, _b); }
 	}
 
 	public static class Random

@@ -38,6 +38,8 @@ namespace UnityEngine
 		internal static List<Component> s_Components = new List<Component>();
 		internal static List<Routine> s_Routines = new List<Routine>();
 		internal static List<Invocation> s_Invokes = new List<Invocation>();
+		/// <summary>Objects that DontDestroyOnLoad keeps through a level loaded alone.</summary>
+		internal static List<GameObject> s_Kept = new List<GameObject>();
 
 		const float c_Slack = 0.0001f;
 
@@ -81,15 +83,22 @@ namespace UnityEngine
 		/// <summary>Unloads the scene: OnDisable and OnDestroy on every behaviour, game time back to 0.</summary>
 		public static void Clear()
 		{
-			foreach (MonoBehaviour mb in s_Components.OfType<MonoBehaviour>().Where(m => m.m_Awoken).ToArray()) {
+			s_Kept.Clear();
+			Destroy(_go => true);
+			Time.frameCount = 0;
+			Time.time = 0;
+		}
+
+		/// <summary>Destroys the objects that match: OnDisable and OnDestroy, and their coroutines and Invokes stop.</summary>
+		internal static void Destroy(Func<GameObject, bool> _match)
+		{
+			foreach (MonoBehaviour mb in s_Components.OfType<MonoBehaviour>().Where(m => m.m_Awoken && _match(m.gameObject)).ToArray()) {
 				mb.enabled = false;
 				mb.Call("OnDestroy");
 			}
-			s_Components.Clear();
-			s_Routines.Clear();
-			s_Invokes.Clear();
-			Time.frameCount = 0;
-			Time.time = 0;
+			s_Components.RemoveAll(c => _match(c.gameObject));
+			s_Routines.RemoveAll(r => _match(r.m_Owner.gameObject));
+			s_Invokes.RemoveAll(i => _match(i.m_Owner.gameObject));
 		}
 
 		internal static Coroutine StartRoutine(MonoBehaviour _owner, IEnumerator _steps)

@@ -16,6 +16,14 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object _original) { return ((GameObject)_original).Clone(); }
 
+		public static void Destroy(Object _object)
+		{
+			Loop.s_Kept.Remove((GameObject)_object);
+			Loop.Destroy(_go => _go == _object);
+		}
+
+		public static void DontDestroyOnLoad(Object _target) { Loop.s_Kept.Add((GameObject)_target); }
+
 		public override string ToString() { return name; }
 	}
 
