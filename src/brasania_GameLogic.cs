@@ -26,14 +26,14 @@ public class brasania_GameLogic : MonoBehaviour {
 		GM.EM.OnChangedGameState -= HandleOnChangedGameState;
 	}
 	
-	int m_PrePredits = 0;
+	int m_PreCredits = 0;
 	
 
 	void HandleOnChangedGameState (GameState _newState)
 	{
 		// The snapshot is taken before game_fail adds credits. Update then sees the change on the
 		// next frame and refreshes the credits text.
-		m_PrePredits = GM.PP.CREDITS;
+		m_PreCredits = GM.PP.CREDITS;
 		
 		switch (_newState)
 		{
@@ -49,10 +49,10 @@ public class brasania_GameLogic : MonoBehaviour {
 					}
 					
 					// Each kill is worth 10 credits: a score of 7 banks 70.
-					int tgs = m_CurrentScore * 10;
-					GM.PP.CREDITS += tgs;
+					int tCreditsGained = m_CurrentScore * 10;
+					GM.PP.CREDITS += tCreditsGained;
 					
-					m_txtEndOfLevel.text = string.Format ("Zombies:\n{0}\n\nBest:\n{1}\nCr Gained:\n{2}",m_CurrentScore, GM.PP.BEST, tgs);
+					m_txtEndOfLevel.text = string.Format ("Zombies:\n{0}\n\nBest:\n{1}\nCr Gained:\n{2}",m_CurrentScore, GM.PP.BEST, tCreditsGained);
 				}
 				break;
 		}
@@ -86,8 +86,8 @@ public class brasania_GameLogic : MonoBehaviour {
 
 	void Update ()
 	{
-		if (m_PrePredits != GM.PP.CREDITS) {
-			m_PrePredits = GM.PP.CREDITS;
+		if (m_PreCredits != GM.PP.CREDITS) {
+			m_PreCredits = GM.PP.CREDITS;
 			updateCredits ();
 		}
 	}
