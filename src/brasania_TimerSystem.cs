@@ -56,10 +56,10 @@ public class brasania_TimerSystem : MonoBehaviour {
 	void updateBars(){
 
 		// Shows energy as a fraction: 3 of 5 gives a fill of 0.6.
-		float tfloat = m_CurrentValue*1f/(m_MaxValue*1f);
+		float tFill = m_CurrentValue*1f/(m_MaxValue*1f);
 
 		for(int i = 0; i< m_Bars.Length; i++){
-			m_Bars[i].fillAmount = tfloat; 
+			m_Bars[i].fillAmount = tFill; 
 		}
 	}
 
