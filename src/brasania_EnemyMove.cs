@@ -72,7 +72,7 @@ public class brasania_EnemyMove : MonoBehaviour {
 		Debug.Log("Zombie Col");
 
 		if(collision.gameObject.tag.Equals("Player")){
-			brasania_EnemySpawner.Instance.DisableEnemy(gameObject, (bool)transform);
+			brasania_EnemySpawner.Instance.DisableEnemy(gameObject, true);
 		}
 	}
 }

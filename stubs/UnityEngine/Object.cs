@@ -12,8 +12,6 @@ namespace UnityEngine
 	{
 		public virtual string name { get; set; }
 
-		public static implicit operator bool(Object _o) { return !ReferenceEquals(_o, null); }
-
 		public static Object Instantiate(Object _original) { return ((GameObject)_original).Clone(); }
 
 		public static void Destroy(Object _object)
