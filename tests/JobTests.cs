@@ -10,8 +10,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, on the example's scene and frames of the engine stand-in, then the
-/// rules those jobs rest on.
+/// One test for each thing the game does, on the example's scene and frames of the engine stand-in,
+/// then the rules those rest on.
 /// </summary>
 public class JobTests {
 
